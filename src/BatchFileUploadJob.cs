@@ -1,0 +1,16 @@
+using Quartz;
+using System;
+
+namespace QuartzDependentJobScheduling
+{
+    public class BatchFileUploadJob : IJob
+    {
+        /// <summary>
+        /// Runs only when the chain link from ChargePaymentsJob fires it.
+        /// </summary>
+        public void Execute(IJobExecutionContext context)
+        {
+            Console.WriteLine("Report of payments processed successfully generated");
+        }
+    }
+}

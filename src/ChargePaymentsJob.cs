@@ -1,0 +1,19 @@
+using System;
+using Quartz;
+
+namespace QuartzDependentJobScheduling
+{
+    public class ChargePaymentsJob : IJob
+    {
+        /// <summary>
+        /// Prints one line each for customers 0 to 4.
+        /// </summary>
+        public void Execute(IJobExecutionContext context)
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                Console.WriteLine("Charging Customer {0}s payment", i);
+            }
+        }
+    }
+}

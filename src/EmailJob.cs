@@ -1,0 +1,19 @@
+using System;
+using Quartz;
+
+namespace QuartzDependentJobScheduling
+{
+    public  class EmailJob:IJob
+    {
+        /// <summary>
+        /// Prints one line each for customers 0 to 2.
+        /// </summary>
+        public void Execute(IJobExecutionContext context)
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                Console.WriteLine("Email - Customer {0} payment was charged successfully", i);
+            }
+        }
+    }
+}
