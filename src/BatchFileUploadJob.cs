@@ -8,9 +8,10 @@ namespace QuartzDependentJobScheduling
         /// <summary>
         /// Runs only when the chain link from ChargePaymentsJob fires it.
         /// </summary>
-        public void Execute(IJobExecutionContext context)
+        public Task Execute(IJobExecutionContext context)
         {
             Console.WriteLine("Report of payments processed successfully generated");
+            return Task.CompletedTask;
         }
     }
 }

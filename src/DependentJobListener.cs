@@ -7,21 +7,23 @@ namespace QuartzDependentJobScheduling
 {
     public class DependentJobListener : IJobListener
     {
-        public void JobToBeExecuted(IJobExecutionContext context)
+        public Task JobToBeExecuted(IJobExecutionContext context, CancellationToken cancellationToken = default)
         {
           
+            return Task.CompletedTask;
         }
 
-        public void JobExecutionVetoed(IJobExecutionContext context)
+        public Task JobExecutionVetoed(IJobExecutionContext context, CancellationToken cancellationToken = default)
         {
            
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Runs for every job in the DependentJob group, so both the charge job and the report job
         /// reach this method.
         /// </summary>
-        public void JobWasExecuted(IJobExecutionContext context, JobExecutionException jobException)
+        public async Task JobWasExecuted(IJobExecutionContext context, JobExecutionException jobException, CancellationToken cancellationToken = default)
         {
             var jobName = context.JobDetail.Key.Name;
             var jobsToExecute = new Dictionary<string, string>();
@@ -65,7 +67,7 @@ namespace QuartzDependentJobScheduling
                 
                         // Each job gets its own one-shot trigger that fires immediately.
                         ITrigger trigger = TriggerBuilder.Create().StartNow().Build(); //set up the trigger to be started now
-                        context.Scheduler.ScheduleJob(jobKey, trigger); //start the job
+                        await context.Scheduler.ScheduleJob(jobKey, trigger); //start the job
 
                     }
                 }

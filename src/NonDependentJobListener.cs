@@ -6,18 +6,20 @@ namespace QuartzDependentJobScheduling
 {
     public class NonDependentJobListener : IJobListener
     {
-        public void JobToBeExecuted(IJobExecutionContext context)
+        public Task JobToBeExecuted(IJobExecutionContext context, CancellationToken cancellationToken = default)
         {
+            return Task.CompletedTask;
         }
 
-        public void JobExecutionVetoed(IJobExecutionContext context)
+        public Task JobExecutionVetoed(IJobExecutionContext context, CancellationToken cancellationToken = default)
         {
+            return Task.CompletedTask;
         }
 
         /// <summary>
         /// Writes the outcome of each follow-up job to the console.
         /// </summary>
-        public void JobWasExecuted(IJobExecutionContext context, JobExecutionException jobException)
+        public Task JobWasExecuted(IJobExecutionContext context, JobExecutionException jobException, CancellationToken cancellationToken = default)
         {
             var jobName = context.JobDetail.Key.Name;
 
@@ -31,6 +33,7 @@ namespace QuartzDependentJobScheduling
             {
                 Console.WriteLine("NonDependent Job - {0} executed successfully", jobName);
             }
+            return Task.CompletedTask;
         }
 
         public string Name

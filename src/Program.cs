@@ -7,11 +7,11 @@ namespace QuartzDependentJobScheduling
 {
     class Program
     {
-        static void Main(string[] args)
+        static async Task Main(string[] args)
         {
             ISchedulerFactory schedulerFactory = new StdSchedulerFactory();
-            IScheduler scheduler = schedulerFactory.GetScheduler();
-            scheduler.Start();
+            IScheduler scheduler = await schedulerFactory.GetScheduler();
+            await scheduler.Start();
 
             var chargeJobkey = JobKey.Create("ChargePaymentsJob", "DependentJob");
             var fileUploadJobKey = JobKey.Create("BatchFileUploadJob", "DependentJob");
@@ -39,9 +39,12 @@ namespace QuartzDependentJobScheduling
             scheduler.ListenerManager.AddJobListener(chain, GroupMatcher<JobKey>.GroupEquals("DependentJob"));
 
             // Scheduling the charge job also stores it, so the chain link's source key exists.
-            scheduler.ScheduleJob(firstJob, firstTrigger);
+            await scheduler.ScheduleJob(firstJob, firstTrigger);
             // The third argument is false, so a stored job with the same key is not replaced.
-            scheduler.AddJob(secondJob, false, false);//do not replace an existing job
+            await scheduler.AddJob(secondJob, false, false);//do not replace an existing job
+
+            // The scheduler's threads do not keep the process alive, so wait until it is stopped.
+            await Task.Delay(Timeout.Infinite);
         }
     }
 }
