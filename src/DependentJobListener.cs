@@ -44,16 +44,16 @@ namespace QuartzDependentJobScheduling
                     jobsToExecute.Add("RemindersJob", "QuartzDependentJobScheduling.TextMessageJob");//namespace + name
                     jobsToExecute.Add("EmailJob", "QuartzDependentJobScheduling.EmailJob");
 
-                    var emailkeys = new List<Tuple<JobKey, string>>();
+                    var jobKeys = new List<Tuple<JobKey, string>>();
                     foreach(var job in jobsToExecute)
                     {
                         // Group NonDependentJob makes NonDependentJobListener report these jobs
                         // and keeps them out of this listener and the chain.
-                        emailkeys.Add(new Tuple<JobKey, string>(new JobKey(job.Key, "NonDependentJob"), job.Value));
+                        jobKeys.Add(new Tuple<JobKey, string>(new JobKey(job.Key, "NonDependentJob"), job.Value));
                     }
                     //create a collection of jobs to be executed
                     var jobToExecute = new List<IJobDetail>();
-                    foreach (var job in emailkeys)
+                    foreach (var job in jobKeys)
                     {
                         // A name that does not resolve leaves a null type here, so the entry must
                         // match an existing class.
