@@ -52,22 +52,22 @@ namespace QuartzDependentJobScheduling
                         jobKeys.Add(new Tuple<JobKey, string>(new JobKey(job.Key, "NonDependentJob"), job.Value));
                     }
                     //create a collection of jobs to be executed
-                    var jobToExecute = new List<IJobDetail>();
+                    var jobDetails = new List<IJobDetail>();
                     foreach (var job in jobKeys)
                     {
                         // A name that does not resolve leaves a null type here, so the entry must
                         // match an existing class.
-                        IJobDetail job1 = JobBuilder.Create(Type.GetType(job.Item2))
+                        IJobDetail jobDetail = JobBuilder.Create(Type.GetType(job.Item2))
                                   .WithIdentity(job.Item1)
                                   .Build();
-                        jobToExecute.Add(job1);
+                        jobDetails.Add(jobDetail);
                     }
-                    foreach (var jobKey in jobToExecute)
+                    foreach (var jobDetail in jobDetails)
                     {
                 
                         // Each job gets its own one-shot trigger that fires immediately.
                         ITrigger trigger = TriggerBuilder.Create().StartNow().Build(); //set up the trigger to be started now
-                        await context.Scheduler.ScheduleJob(jobKey, trigger); //start the job
+                        await context.Scheduler.ScheduleJob(jobDetail, trigger); //start the job
 
                     }
                 }
