@@ -40,7 +40,7 @@ namespace QuartzDependentJobScheduling
 
             // Scheduling the charge job also stores it, so the chain link's source key exists.
             await scheduler.ScheduleJob(firstJob, firstTrigger);
-            // The third argument is false, so a stored job with the same key is not replaced.
+            // The second argument is false, so a stored job with the same key is not replaced.
             await scheduler.AddJob(secondJob, false, false);//do not replace an existing job
 
             // The scheduler's threads do not keep the process alive, so wait until it is stopped.
